@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -62,7 +63,7 @@ public class MainGameTests
     {
         Play.Game(false);
         var shown = new List<string>();
-        while (shown.LastOrDefault() != "START!!")
+        for (int i = 0; i < 600 && shown.LastOrDefault() != "START!!"; i++)
         {
             string intro = Play.Text("IntroText").text;
             if (intro != shown.LastOrDefault())
@@ -139,20 +140,20 @@ public class MainGameTests
         Assert.Equal("MAZE:1", Play.Text("ScoreText").text);
         Assert.Equal(int.Parse(time) + bonus, int.Parse(Play.Text("TimeText").text));
         Assert.True(goal.GetComponent<AudioSource>().isPlaying);
-        Rigidbody body = ball.GetComponent<Rigidbody>();
-        body.isKinematic = false;
-        body.velocity = Vector3.zero;
-        ball.transform.position = goal.transform.position + new Vector3(2, 0, 0);
-        Play.Frame();
-        ball.transform.position = goal.transform.position;
-        Play.Frame();
+        Enter(goal, ball);
+        Play.Seconds(1.2f);
+        Enter(Program.Find<Goal>(), ball);
 
-        Play.Seconds(1.6f);
+        Play.Seconds(0.4f);
         Assert.Equal("MAZE:1", Play.Text("ScoreText").text);
         Assert.DoesNotContain(goal.gameObject, Scene.Objects);
         Assert.NotNull(Program.Find<Goal>());
-        Assert.Equal(GAME_STATE.GAME, GameSystem.state);
-        Assert.False(body.isKinematic);
+        Vector3 start = ball.transform.position;
+        Play.Mouse(0.5f, 0.5f, true);
+        Play.Mouse(0.5f, 0.6f, true);
+        Play.Seconds(0.2f);
+        Play.Mouse(0.5f, 0.5f, false);
+        Assert.NotEqual(start, ball.transform.position);
     }
 
     [Fact]
@@ -168,12 +169,18 @@ public class MainGameTests
             Play.Frame();
         }
         Vector3 stopped = Play.Ball.transform.position;
-        Play.Seconds(0.5f);
+        Play.Seconds(1.2f);
 
         Assert.Equal("0", Play.Text("TimeText").text);
         Assert.Equal(stopped, Play.Ball.transform.position);
-        Play.Seconds(1);
+        Play.Seconds(0.4f);
         Assert.Equal("Result", Scene.name);
+    }
+
+    //the ball's collider entering the goal's trigger again
+    static void Enter(Goal goal, GameObject ball)
+    {
+        typeof(Goal).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(goal, new object[] { ball.GetComponent<Collider>() });
     }
 
     static float Push(Rigidbody body)
