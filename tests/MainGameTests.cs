@@ -90,8 +90,7 @@ public class MainGameTests
         Play.Seconds(4.5f);
         Rigidbody body = Play.Ball.GetComponent<Rigidbody>();
         Vector3 start = Play.Ball.transform.position;
-        //along x, away from the goal
-        float side = Program.Find<Goal>().transform.position.x > start.x ? -1 : 1;
+        float side = AwayFromTheGoal();
         Play.Mouse(0.5f, 0.5f, true);
         Play.Mouse(0.5f + side * 0.1f, 0.5f, true);
         float atReach = Push(body);
@@ -162,8 +161,8 @@ public class MainGameTests
         Play.Game(false);
         Play.Seconds(4.5f);
         Play.Mouse(0.5f, 0.5f, true);
-        Play.Mouse(0.6f, 0.5f, true);
-        Play.Mouse(0.6f, 0.5f, false);
+        Play.Mouse(0.5f + AwayFromTheGoal() * 0.1f, 0.5f, true);
+        Play.Mouse(0.5f, 0.5f, false);
         while (Play.Text("OutroText").color.a == 0)
         {
             Play.Frame();
@@ -181,6 +180,12 @@ public class MainGameTests
     static void Enter(Goal goal, GameObject ball)
     {
         typeof(Goal).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(goal, new object[] { ball.GetComponent<Collider>() });
+    }
+
+    //the way along x that keeps the ball out of the goal
+    static float AwayFromTheGoal()
+    {
+        return Program.Find<Goal>().transform.position.x > Play.Ball.transform.position.x ? -1 : 1;
     }
 
     static float Push(Rigidbody body)

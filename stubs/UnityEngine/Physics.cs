@@ -12,7 +12,21 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public bool isKinematic;
+        bool kinematic;
+
+        //a body made kinematic keeps no speed
+        public bool isKinematic
+        {
+            get { return kinematic; }
+            set
+            {
+                kinematic = value;
+                if (value)
+                {
+                    velocity = Vector3.zero;
+                }
+            }
+        }
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
