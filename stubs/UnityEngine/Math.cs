@@ -116,13 +116,13 @@ namespace UnityEngine
             get { return new Quaternion(0, 0, 0, 1); }
         }
 
-        //Unity turns round z, then x, then y; the angles are in degrees
+        //Unity turns round z, then x, then y; the angles are in degrees, halved here
         public static Quaternion Euler(Vector3 euler)
         {
-            double toRad = Math.PI / 360;
-            double cx = Math.Cos(euler.x * toRad), sx = Math.Sin(euler.x * toRad);
-            double cy = Math.Cos(euler.y * toRad), sy = Math.Sin(euler.y * toRad);
-            double cz = Math.Cos(euler.z * toRad), sz = Math.Sin(euler.z * toRad);
+            double halfRad = Math.PI / 360;
+            double cx = Math.Cos(euler.x * halfRad), sx = Math.Sin(euler.x * halfRad);
+            double cy = Math.Cos(euler.y * halfRad), sy = Math.Sin(euler.y * halfRad);
+            double cz = Math.Cos(euler.z * halfRad), sz = Math.Sin(euler.z * halfRad);
             return new Quaternion(
                 (float)(sx * cy * cz + cx * sy * sz),
                 (float)(cx * sy * cz - sx * cy * sz),
