@@ -50,10 +50,7 @@ namespace UnityEngine
             {
                 foreach (MonoBehaviour script in Scripts(objects[i]))
                 {
-                    if (script.started)
-                    {
-                        Call(script, "Update");
-                    }
+                    Call(script, "Update");
                 }
             }
             Physics.Step(deltaTime);
