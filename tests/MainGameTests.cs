@@ -32,6 +32,7 @@ public class MainGameTests
         }
         Assert.DoesNotContain(Cell(Play.Ball.transform.position), closed);
         Assert.DoesNotContain(Cell(Program.Find<Goal>().transform.position), closed);
+        Assert.Equal(3, Play.WallsAround(Program.Find<Goal>().transform.position));
         Assert.InRange(Cell(Play.Ball.transform.position).Item1, 1, size - 2);
 
         GameObject ground = Play.Named("Ground(Clone)").Single();

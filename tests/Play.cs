@@ -65,6 +65,13 @@ static class Play
         return Scene.Objects.Where(obj => obj.name.StartsWith(prefix)).ToList();
     }
 
+    //walls beside a cell; a dead end has three
+    public static int WallsAround(Vector3 cell)
+    {
+        return Named("Wall").Concat(Named("KinematicWall")).Count(wall =>
+            System.Math.Abs(wall.transform.position.x - cell.x) + System.Math.Abs(wall.transform.position.z - cell.z) == 1);
+    }
+
     public static GameObject Ball
     {
         get { return GameObject.FindGameObjectWithTag("Ball"); }

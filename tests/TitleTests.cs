@@ -22,6 +22,7 @@ public class TitleTests
         var first = Play.Named("Wall(Clone)");
         Assert.Equal(200, first.Count);
         Assert.Equal(88, Play.Named("KinematicWall(Clone)").Count);
+        Assert.Equal(3, Play.WallsAround(Program.Find<Goal>().transform.position));
         float hint = Play.Text("ClickText").color.a;
 
         Play.Seconds(2.25f);
@@ -33,5 +34,6 @@ public class TitleTests
         Assert.Equal(200, second.Count);
         Assert.Empty(second.Intersect(first));
         Assert.Equal(1f, second[0].transform.localScale.y);
+        Assert.Equal(3, Play.WallsAround(Program.Find<Goal>().transform.position));
     }
 }

@@ -318,7 +318,7 @@ public class MazeCreater : MonoBehaviour
             for(int w = 0; w < maze.m_Width; w++)
             {
                 //ある座標でのオブジェクトを配置
-                pos.Set(h * kinematicWall.transform.localScale.x, 0, w * kinematicWall.transform.localScale.z);
+                pos.Set(w * kinematicWall.transform.localScale.x, 0, h * kinematicWall.transform.localScale.z);
                 switch(maze.maze[h,w])
                 {
                     //通路

@@ -254,7 +254,7 @@ public class MazeCreaterForTitle : MonoBehaviour
         {
             for (int j = 0; j < maze.m_Width; j++)
             {
-                pos.Set(i * wall.transform.localScale.x, 0, j * wall.transform.localScale.z);
+                pos.Set(j * wall.transform.localScale.x, 0, i * wall.transform.localScale.z);
                 switch (maze.maze[i, j])
                 {
                     case MazeData.MAZE_NONE:
