@@ -99,7 +99,7 @@ public class MazeCreater : MonoBehaviour
         SetGround();
         GenerateMaze();
 
-        wallColor = Random.Range(0, 4);
+        wallColor = Random.Range(0, WALL_AMOUNT);
 	}
 
     /// <summary>
@@ -145,7 +145,7 @@ public class MazeCreater : MonoBehaviour
                 toHeight = 3f - ballPos.y;
                 BALL_Y = ballPos.y;
                 this.destroyState = GEN_STATE.DISSAPEAR;
-                wallColor = Random.Range(0, 4);
+                wallColor = Random.Range(0, WALL_AMOUNT);
                 break;
             //ステージが見えなくなっていく演出
             case GEN_STATE.DISSAPEAR:
@@ -178,7 +178,7 @@ public class MazeCreater : MonoBehaviour
                     if(walls[i] != null)
                     {
                         size = walls[i].transform.localScale;
-                        size.y = 1 * alp;
+                        size.y = WALL_HEIGHT * alp;
                         walls[i].transform.localScale = size;
                     }
                 }
@@ -238,7 +238,7 @@ public class MazeCreater : MonoBehaviour
                     if (walls[i] != null)
                     {
                         size = walls[i].transform.localScale;
-                        size.y = 1 * alp;
+                        size.y = WALL_HEIGHT * alp;
                         walls[i].transform.localScale = size;
                     }
                 }
@@ -336,7 +336,7 @@ public class MazeCreater : MonoBehaviour
                         //個別に設定
                         work.transform.parent = gameGround.transform;
                         Vector3 workSize = work.transform.localScale;
-                        workSize.y = 1;
+                        workSize.y = WALL_HEIGHT;
                         work.transform.localScale = workSize;
                         kinematicWalls[count] = work;
                         count++;
@@ -376,7 +376,7 @@ public class MazeCreater : MonoBehaviour
         //迷路の進む方向（順番）をランダムで決める
         int[] randDirections = GenerateRandDir();
         //現在地を0にする
-        maze.maze[y, x] = 0;
+        maze.maze[y, x] = MazeData.MAZE_NONE;
 
         for(int i = 0; i < randDirections.Length; i++)
         {
@@ -388,10 +388,10 @@ public class MazeCreater : MonoBehaviour
                     if (maze.IsOutOfRange(x, y - 2) == false)
                     {
                         //掘る方向で1なら迷路作成（1は壊せる壁）
-                        if (maze.maze[y - 2, x] == 1)
+                        if (maze.maze[y - 2, x] == MazeData.MAZE_WALL)
                         {
                             //今の場所から掘る方向までの壁をなくす
-                            maze.maze[y - 1, x] = 0;
+                            maze.maze[y - 1, x] = MazeData.MAZE_NONE;
                             StartDig(x, y - 2);
                         }
                     }
@@ -402,10 +402,10 @@ public class MazeCreater : MonoBehaviour
                     if (maze.IsOutOfRange(x + 2, y) == false)
                     {
                         //掘る方向で1なら迷路作成（1は壊せる壁）
-                        if (maze.maze[y, x + 2] == 1)
+                        if (maze.maze[y, x + 2] == MazeData.MAZE_WALL)
                         {
                             //今の場所から掘る方向までの壁をなくす
-                            maze.maze[y, x + 1] = 0;
+                            maze.maze[y, x + 1] = MazeData.MAZE_NONE;
                             StartDig(x + 2, y);
                         }
                     }
@@ -416,10 +416,10 @@ public class MazeCreater : MonoBehaviour
                     if (maze.IsOutOfRange(x, y + 2) == false)
                     {
                         //掘る方向で1なら迷路作成（1は壊せる壁）
-                        if (maze.maze[y + 2, x] == 1)
+                        if (maze.maze[y + 2, x] == MazeData.MAZE_WALL)
                         {
                             //今の場所から掘る方向までの壁をなくす
-                            maze.maze[y + 1, x] = 0;
+                            maze.maze[y + 1, x] = MazeData.MAZE_NONE;
                             StartDig(x, y + 2);
                         }
                     }
@@ -430,10 +430,10 @@ public class MazeCreater : MonoBehaviour
                     if (maze.IsOutOfRange(x - 2, y) == false)
                     {
                         //掘る方向で1なら迷路作成（1は壊せる壁）
-                        if (maze.maze[y, x - 2] == 1)
+                        if (maze.maze[y, x - 2] == MazeData.MAZE_WALL)
                         {
                             //今の場所から掘る方向までの壁をなくす
-                            maze.maze[y, x - 1] = 0;
+                            maze.maze[y, x - 1] = MazeData.MAZE_NONE;
                             StartDig(x - 2, y);
                         }
                     }

@@ -28,7 +28,7 @@ public class VirtualStick : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        pos = new Vector2[4];
+        pos = new Vector2[AMOUNT];
 
         lineImgs = new UnityEngine.UI.Image[AMOUNT];
         GameObject work;
