@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class MazeCreaterForTitle : MonoBehaviour
@@ -109,7 +108,7 @@ public class MazeCreaterForTitle : MonoBehaviour
     private GEN_STATE destroyState;
     private float destTimeCount;
     private float timeCount;
-    private float REG_TIME = 3.0f;
+    private const float REG_TIME = 3.0f;
     void Start()
     {
         maze = new MazeData(23, 23);
@@ -128,10 +127,9 @@ public class MazeCreaterForTitle : MonoBehaviour
     public void InitStartPos()
     {
         startPos = Vector2.zero;
-        Vector3 pos = Vector3.zero;
-        int width = UnityEngine.Random.Range(1, maze.m_Width / 2 + 1) * 2 + 1 - 2;
-        int height = UnityEngine.Random.Range(1, maze.m_Heig / 2 + 1) * 2 + 1 - 2;
-        startPos.Set(width, height);
+        int x = UnityEngine.Random.Range(1, maze.m_Width / 2 + 1) * 2 + 1 - 2;
+        int y = UnityEngine.Random.Range(1, maze.m_Heig / 2 + 1) * 2 + 1 - 2;
+        startPos.Set(x, y);
     }
 
     void GenerateMaze()
@@ -224,9 +222,7 @@ public class MazeCreaterForTitle : MonoBehaviour
         Vector3 pos = Vector3.zero;
         Vector3 sca = Vector3.zero;
         float wallWid, wallHeig, gWid, gHeig, posX, posZ;
-        Vector3 temp = new Vector3();
-        temp = wall.transform.localScale;
-        wallWid = temp.x;
+        wallWid = wall.transform.localScale.x;
         wallHeig = wall.transform.localScale.z;
         gWid = maze.m_Width * wallWid;
         gHeig = maze.m_Heig * wallHeig;
@@ -249,7 +245,7 @@ public class MazeCreaterForTitle : MonoBehaviour
     void CreateMazeObject()
     {
         Vector3 pos = Vector3.zero;
-        int temp = 0;
+        int count = 0;
         for (int i = 0; i < maze.m_Heig; i++)
         {
             for (int j = 0; j < maze.m_Width; j++)
@@ -270,8 +266,8 @@ public class MazeCreaterForTitle : MonoBehaviour
                         Vector3 local = KineWall.transform.localScale;
                         local.y = WALL_HEIGHT;
                         KineWall.transform.localScale = local;
-                        kinematicWalls[temp] = KineWall;
-                        temp++;
+                        kinematicWalls[count] = KineWall;
+                        count++;
                         break;
                 }
 
@@ -315,16 +311,14 @@ public class MazeCreaterForTitle : MonoBehaviour
         maze.maze[y, x] = MazeData.MAZE_NONE;
         for (int i = 0; i < dirs.Length; i++)
         {
-            const int PATH_NONE = 0;
-            const int PATH_WALL = 1;
             switch (dirs[i])
             {
                 case 0:
                     if (!maze.IsOutOfRange(x, y - 2))
                     {
-                        if (maze.maze[y - 2, x] == PATH_WALL)
+                        if (maze.maze[y - 2, x] == MazeData.MAZE_WALL)
                         {
-                            maze.maze[y - 1, x] = PATH_NONE;
+                            maze.maze[y - 1, x] = MazeData.MAZE_NONE;
                             StartDig(x, y - 2);
                         }
                         else
@@ -340,9 +334,9 @@ public class MazeCreaterForTitle : MonoBehaviour
                 case 1:
                     if (!maze.IsOutOfRange(x + 2, y))
                     {
-                        if (maze.maze[y, x + 2] == PATH_WALL)
+                        if (maze.maze[y, x + 2] == MazeData.MAZE_WALL)
                         {
-                            maze.maze[y, x + 1] = PATH_NONE;
+                            maze.maze[y, x + 1] = MazeData.MAZE_NONE;
                             StartDig(x + 2, y);
                         }
                         else
@@ -358,9 +352,9 @@ public class MazeCreaterForTitle : MonoBehaviour
                 case 2:
                     if (!maze.IsOutOfRange(x, y + 2))
                     {
-                        if (maze.maze[y + 2, x] == PATH_WALL)
+                        if (maze.maze[y + 2, x] == MazeData.MAZE_WALL)
                         {
-                            maze.maze[y + 1, x] = PATH_NONE;
+                            maze.maze[y + 1, x] = MazeData.MAZE_NONE;
                             StartDig(x, y + 2);
                         }
                         else
@@ -376,9 +370,9 @@ public class MazeCreaterForTitle : MonoBehaviour
                 case 3:
                     if (!maze.IsOutOfRange(x - 2, y))
                     {
-                        if (maze.maze[y, x - 2] == PATH_WALL)
+                        if (maze.maze[y, x - 2] == MazeData.MAZE_WALL)
                         {
-                            maze.maze[y, x - 1] = PATH_NONE;
+                            maze.maze[y, x - 1] = MazeData.MAZE_NONE;
                             StartDig(x - 2, y);
                         }
                         else
